@@ -225,6 +225,7 @@ namespace SubtitlesReader_VideoPlayer
             pb.MouseLeave += new EventHandler(this.pb_MouseLeave);
             this.Load += new EventHandler(this.MainApp_Load);
             this.Move += new EventHandler(this.MainApp_Move);
+            this.FormClosing += new FormClosingEventHandler(this.MainApp_FormClosing);
             this.KeyDown += new KeyEventHandler(this.MainApp_KeyDown);
             this.DragDrop += new DragEventHandler(this.MainApp_DragDrop);
             this.DragEnter += new DragEventHandler(this.MainApp_DragEnter);
@@ -437,6 +438,15 @@ namespace SubtitlesReader_VideoPlayer
         private void close_Click(object sender, EventArgs e)
         {
             Close();
+        }
+
+        /// <summary>
+        /// Mono does not close owned forms with their owner, so the playlist is closed here to
+        /// save its list.
+        /// </summary>
+        private void MainApp_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            pl.Close();
         }
 
         private void MainApp_KeyDown(object sender, KeyEventArgs e)
