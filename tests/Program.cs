@@ -11,7 +11,8 @@ namespace SubtitlesReader_VideoPlayer.Tests
 {
     /// <summary>
     /// Runs the program's classes under Xvfb with the registry (MONO_REGISTRY_PATH) and the
-    /// working directory, where the playlist file lives, moved to a temporary folder.
+    /// working directory, where the playlist file and the browser stand-in's log live, moved to a
+    /// temporary folder; the stand-ins in stubs/ are on PATH, as the start script puts them.
     /// </summary>
     static class Program
     {
@@ -24,6 +25,8 @@ namespace SubtitlesReader_VideoPlayer.Tests
             Directory.CreateDirectory(Dir);
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Dir, "registry"));
             Directory.SetCurrentDirectory(Dir);
+            string stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs"));
+            Environment.SetEnvironmentVariable("PATH", stubs + ":" + Environment.GetEnvironmentVariable("PATH"));
         }
 
         /// <summary>
@@ -33,7 +36,17 @@ namespace SubtitlesReader_VideoPlayer.Tests
         {
             Directory.SetCurrentDirectory(Dir);
             File.WriteAllText(ListFile, "");
+            File.Delete("iexplore.log");
             Registry.LocalMachine.CreateSubKey("SOFTWARE").SetValue("_value", counter, RegistryValueKind.DWord);
+        }
+
+        /// <summary>
+        /// True once the browser stand-in has been asked to open these addresses, and only them.
+        /// </summary>
+        public static bool Opened(params string[] addresses)
+        {
+            string log = string.Join("\n", addresses) + "\n";
+            return Until(() => File.Exists("iexplore.log") && File.ReadAllText("iexplore.log") == log, 5000);
         }
 
         public static int Counter
