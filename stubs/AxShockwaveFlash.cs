@@ -14,6 +14,7 @@ namespace AxShockwaveFlashObjects
         public AxShockwaveFlash()
         {
             TextAlign = ContentAlignment.MiddleCenter;
+            UseMnemonic = false;
             timer.Interval = 40;
             timer.Tick += new EventHandler(timer_Tick);
         }

@@ -20,13 +20,13 @@ public class Request
 		httpwr = (HttpWebResponse)wr.GetResponse();
 		StreamReader	reader = new StreamReader(httpwr.GetResponseStream());
 		content = reader.ReadToEnd(); 
-		// This method's array layout differs from the others: [0] holds the marker "dl" and [1]
-		// holds the address. The other methods put the address in [0] and the title in [1].
-		rTN[0] = "dl";
-		regex = new Regex("http://ex-cache.veoh.com/[^&amp]*", RegexOptions.IgnoreCase);
+		reader.Close();
+		// The page gives no title: [1] holds the marker "dl", [0] the address, as in the others.
+		rTN[1] = "dl";
+		regex = new Regex("http://ex-cache.veoh.com/[^&]*", RegexOptions.IgnoreCase);
 		// Matches(content)[0] throws when the page has no ex-cache address. The suffix is added
 		// after the matched text.
-		rTN[1] = regex.Matches(content)[0].Value + "&.mp4";
+		rTN[0] = regex.Matches(content)[0].Value + "&.mp4";
 		return (rTN);
 	}
 
@@ -39,6 +39,7 @@ public class Request
 		StreamReader	reader = new StreamReader(httpwr.GetResponseStream());
 
 		content = reader.ReadToEnd(); 
+		reader.Close();
 		// The title is capped at 100 characters. An empty string is stored when nothing matches.
 		regex = new Regex("(?<=<div class=\"title\" title=\").{1,100}(?=\")", RegexOptions.IgnoreCase);
 		Match	wtfMatch = regex.Match(content);
@@ -66,6 +67,7 @@ public class Request
 		StreamReader	reader = new StreamReader(httpwr.GetResponseStream());
 
 		content = reader.ReadToEnd(); 
+		reader.Close();
 		regex = new Regex("(?<=<h1 class=\"nav with_uptitle\">).{1,100}(?=</h1>)", RegexOptions.IgnoreCase);
 		Match	wtf = regex.Match(content);
 		rTN[1] = wtf.Value;
@@ -89,6 +91,7 @@ public class Request
 		StreamReader	reader = new StreamReader(httpwr.GetResponseStream());
 
 		content = reader.ReadToEnd(); 
+		reader.Close();
 		regex = new Regex("(?<=content=\").{1,100}(?=\">)", RegexOptions.IgnoreCase);
 		Match	wtf = regex.Match(content);
 		rTN[1] = wtf.Value;

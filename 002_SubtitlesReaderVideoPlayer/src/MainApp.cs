@@ -548,7 +548,7 @@ namespace SubtitlesReader_VideoPlayer
         /// </summary>
         private void setControls()
         {
-            if (pl.vp.InvokeRequired)
+            if (this.InvokeRequired)
             {
                 DelegateGoVideo dlGoVide = new DelegateGoVideo(setControls);
                 this.Invoke(dlGoVide);
@@ -603,9 +603,10 @@ namespace SubtitlesReader_VideoPlayer
                     tsmiSubRead.Enabled = true;
                     tsmiVideoPlayer.Checked = true;
                     tsmiVideoPlayer.Enabled = true;
-                    // Selecting the new last entry is left to the playlist. It is expected to
-                    // start playback, as ProcessParameters does explicitly with Play.
+                    // Selecting the new last entry does not start it: Play does, as in
+                    // ProcessParameters.
                     pl.listbox.SelectedIndex = pl.listbox.Items.Count - 1;
+                    pl.Play();
                 }
             }
         }
