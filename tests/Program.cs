@@ -24,7 +24,6 @@ namespace SubtitlesReader_VideoPlayer.Tests
         {
             Directory.CreateDirectory(Dir);
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Dir, "registry"));
-            Directory.SetCurrentDirectory(Dir);
             string stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs"));
             Environment.SetEnvironmentVariable("PATH", stubs + ":" + Environment.GetEnvironmentVariable("PATH"));
         }

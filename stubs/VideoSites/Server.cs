@@ -54,7 +54,7 @@ namespace VideoSites
         {
             string[] parts = url.AbsolutePath.Split('/');
             Match query = Regex.Match(url.Query, "[?&](v|docid)=([^&]*)");
-            string id = query.Success ? Uri.UnescapeDataString(query.Groups[2].Value) : Uri.UnescapeDataString(parts[parts.Length - 1]);
+            string id = Uri.UnescapeDataString(query.Success ? query.Groups[2].Value : parts[parts.Length - 1]);
             string[] files = id == "" ? new string[0] : Directory.GetFiles(folder, id + ".*");
             if (files.Length == 0) return null;
             string title = Path.GetFileName(files[0]);
