@@ -50,7 +50,7 @@ namespace SubtitlesReader_VideoPlayer.Tests
             MainApp main = Start(0);
             try
             {
-                Raise(main, "OnKeyDown", new KeyEventArgs(Keys.F1));
+                Press(main, Keys.F1);
                 ToolStripItem about = Get<ToolStripMenuItem>(main, "tsmiHelp").DropDownItems[1];
                 about.PerformClick();
                 About ab = Application.OpenForms.OfType<About>().Single();

@@ -60,6 +60,11 @@ namespace SubtitlesReader_VideoPlayer.Tests
                 Assert.True(Until(() => pl.vp.Visible, 5000));
                 Assert.Equal("clip.flv", Get<ToolStripLabel>(main, "tslDownload").Text);
                 Assert.Equal("clip.flv - VideoPlayer", pl.vp.Text);
+                // Made on the UI thread even though Load started the worker: its movie ends and
+                // the list plays on.
+                VideoPlayer first = pl.vp;
+                Assert.False(first.InvokeRequired);
+                Assert.True(Until(() => pl.vp != first && pl.vp.Visible, 6000));
                 Get<ToolStripComboBox>(main, "tscb").Text = Root + "veoh/watch/clip";
                 Get<ToolStripButton>(main, "tsb").PerformClick();
                 Assert.True(Until(() => pl.vp.Text == "dl - VideoPlayer", 5000));

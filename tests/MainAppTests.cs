@@ -107,7 +107,7 @@ namespace SubtitlesReader_VideoPlayer.Tests
             {
                 PlayList pl = Get<PlayList>(main, "pl");
                 Rectangle before = pl.vp.Bounds;
-                Raise(main, "OnKeyDown", new KeyEventArgs(Keys.F11));
+                Press(main, Keys.F11);
                 Assert.Equal(Screen.FromControl(pl.vp).Bounds, pl.vp.Bounds);
                 Assert.Equal(FormBorderStyle.None, pl.vp.FormBorderStyle);
                 Assert.True(pl.vp.sr.TopMost);

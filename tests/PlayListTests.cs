@@ -20,10 +20,30 @@ namespace SubtitlesReader_VideoPlayer.Tests
                 Assert.Equal(new object[] { "b.flv", "c.flv" }, new object[] { pl.listbox.Items[0].ToString(), pl.listbox.Items[1].ToString() });
                 Raise(pl.listbox, "OnKeyDown", new KeyEventArgs(Keys.Control | Keys.N));
                 Assert.Empty(pl.listbox.Items);
-                Call(pl, "tspb_MouseDown", null, new MouseEventArgs(MouseButtons.Left, 1, 40, 5, 0));
-                Assert.Equal(0.4, pl.Opacity, 2);
+                ProgressBar bar = Get<ToolStripProgressBar>(pl, "tspb").ProgressBar;
+                Raise(bar, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 30, 5, 0));
+                Assert.Equal(0.3, pl.Opacity, 2);
+                Raise(bar, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 60, 5, 0));
+                Assert.Equal(0.6, pl.Opacity, 2);
                 pl.Size = new System.Drawing.Size(400, 500);
                 Assert.Equal(370, pl.listbox.Width);
+            }
+            finally { Stop(main); }
+        }
+
+        [Fact]
+        public void AnEmptiedListWaitsOutTheMovieAndPlaysTheNextFileAdded()
+        {
+            MainApp main = Start(0, "a.flv");
+            try
+            {
+                PlayList pl = Get<PlayList>(main, "pl");
+                Raise(pl.listbox, "OnKeyDown", new KeyEventArgs(Keys.Control | Keys.N));
+                Assert.True(Until(() => pl.vp.Finish, 6000));
+                Pump(1200);
+                pl.Add(new[] { new Item { Tag = "b.flv", Value = "b.flv" } });
+                Assert.True(Until(() => pl.vp.Text == "b.flv - VideoPlayer", 1500));
+                Assert.True(pl.vp.Playing);
             }
             finally { Stop(main); }
         }

@@ -98,6 +98,14 @@ namespace SubtitlesReader_VideoPlayer.Tests
             typeof(Control).GetMethod(on, Any).Invoke(c, new object[] { e });
         }
 
+        /// <summary>
+        /// Delivers a key press to the form's focused control as the message loop does.
+        /// </summary>
+        public static void Press(Form form, Keys key)
+        {
+            Call(form.ActiveControl, "ProcessKeyMessage", Message.Create(form.ActiveControl.Handle, 0x100, (IntPtr)key, IntPtr.Zero));
+        }
+
         public static void Pump(int ms)
         {
             Until(() => false, ms);

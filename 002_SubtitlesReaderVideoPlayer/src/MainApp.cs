@@ -79,6 +79,7 @@ namespace SubtitlesReader_VideoPlayer
             this.Text = "-  SubtitlesReader+VideoPlayer";
             this.BackColor = Color.Black;
             this.AllowDrop = true;
+            this.KeyPreview = true;
             // Black is both the back colour and the transparency key, so bare form areas become
             // see-through and clickable-through. Only the strips and the title picture stay
             // visible.
@@ -542,16 +543,18 @@ namespace SubtitlesReader_VideoPlayer
         }
 
         /// <summary>
-        /// Called from a background thread, but the whole body reroutes itself through Invoke. The
-        /// web request and all control updates therefore run on the UI thread, and the worker
-        /// thread only starts the call and waits for it.
+        /// Called from a background thread, but the whole body reroutes itself to the UI thread.
+        /// The web request and all control updates therefore run on the UI thread, and the worker
+        /// thread only starts the call and waits for it. The worker is told by the thread itself,
+        /// and the call is posted rather than handed to Invoke: under Mono, InvokeRequired reads
+        /// false while Load runs, and Invoke then runs the body on the worker.
         /// </summary>
         private void setControls()
         {
-            if (this.InvokeRequired)
+            if (Thread.CurrentThread == thread)
             {
                 DelegateGoVideo dlGoVide = new DelegateGoVideo(setControls);
-                this.Invoke(dlGoVide);
+                this.EndInvoke(this.BeginInvoke(dlGoVide));
             }
             else
             {

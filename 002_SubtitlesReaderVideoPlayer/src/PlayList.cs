@@ -194,8 +194,8 @@ namespace SubtitlesReader_VideoPlayer
             this.newListToolStripMenuItem.Click += new EventHandler(newListToolStripMenuItem_Click);
             this.eraseToolStripMenuItem.Click += new EventHandler(eraseToolStripMenuItem_Click);
             this.openFilesToolStripMenuItem.Click += new EventHandler(openFilesToolStripMenuItem_Click);
-            this.tspb.MouseDown+=new MouseEventHandler(tspb_MouseDown);
-            this.tspb.MouseMove+=new MouseEventHandler(tspb_MouseMove);
+            this.tspb.ProgressBar.MouseDown+=new MouseEventHandler(tspb_MouseDown);
+            this.tspb.ProgressBar.MouseMove+=new MouseEventHandler(tspb_MouseMove);
             this.listbox.MouseDoubleClick+=new MouseEventHandler(listbox_MouseDoubleClick);
             this.Resize += new EventHandler(PlayList_Resize);
             this.timerToggle.Tick+=new EventHandler(timerToggle_Tick);
@@ -387,12 +387,12 @@ namespace SubtitlesReader_VideoPlayer
             Add(items);
         }
         /// <summary>
-        /// When the player reports Finish, moves to the next entry, wrapping from the last back to
-        /// index 0, and plays it.
+        /// When the player reports Finish and the list has entries, moves to the next entry,
+        /// wrapping from the last back to index 0, and plays it.
         /// </summary>
         void timerToggle_Tick(object sender, EventArgs e)
         {
-            if (vp.Finish)
+            if (vp.Finish && listbox.Items.Count > 0)
             {
                 if (listbox.SelectedIndex == listbox.Items.Count - 1)
                     listbox.SelectedIndex = 0;
