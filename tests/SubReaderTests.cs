@@ -9,10 +9,10 @@ namespace SubtitlesReader_VideoPlayer.Tests
     {
         const string Srt = "1\r\n00:00:00,300 --> 00:00:00,600\r\nHello\r\nthere\r\n\r\n2\r\n00:00:00,900 --> 00:00:01,200\r\nBye\r\n\r\n";
 
-        static SubReader Dropped()
+        static SubReader Dropped(string srt = Srt)
         {
             Fresh(0);
-            File.WriteAllText("a.srt", Srt);
+            File.WriteAllText("a.srt", srt);
             SubReader sr = new SubReader();
             sr.Show();
             DataObject data = new DataObject(DataFormats.FileDrop, new[] { "a.srt" });
@@ -34,6 +34,22 @@ namespace SubtitlesReader_VideoPlayer.Tests
                 Assert.True(Until(() => text.Text == " Bye", 2000));
                 Assert.True(Until(() => text.Text.StartsWith("Subtitles Reader"), 2000));
                 Assert.Equal("0:00:00:0", clock.Text);
+            }
+            finally { sr.Dispose(); }
+        }
+
+        [Fact]
+        public void ABareLineFeedFileWithoutABlankLastLineShowsItsLastBlock()
+        {
+            SubReader sr = Dropped(Srt.Replace("\r\n", "\n").TrimEnd() + "\n");
+            try
+            {
+                Label text = Get<Label>(sr, "richTB");
+                Call(sr, "play_Click", sr, null);
+                Assert.True(Until(() => text.Text == " Hello there", 2000));
+                // The last line's own line feed is kept: an empty line, a trailing space.
+                Assert.True(Until(() => text.Text == " Bye ", 2000));
+                Assert.True(Until(() => text.Text.StartsWith("Subtitles Reader"), 2000));
             }
             finally { sr.Dispose(); }
         }

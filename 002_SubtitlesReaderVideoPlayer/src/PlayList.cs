@@ -321,6 +321,10 @@ namespace SubtitlesReader_VideoPlayer
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
+                // Unsaved, the list is still kept: the window is hidden as below.
+                if (e.CloseReason != CloseReason.FormOwnerClosing)
+                    e.Cancel = true;
+                this.Visible = false;
                 return;
             }
             for (int i = 0; i < listbox.Items.Count; i++)

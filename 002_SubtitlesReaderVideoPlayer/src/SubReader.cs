@@ -260,7 +260,8 @@ namespace SubtitlesReader_VideoPlayer
          * Now split the string and begin the real work...
         */
 
-            bufferAllData = bufferData.Split(stringSeparators, StringSplitOptions.None);
+            // Line ends are made CRLF first, so a file saved with bare line feeds splits the same.
+            bufferAllData = bufferData.Replace("\r\n", "\n").Replace("\n", "\r\n").Split(stringSeparators, StringSplitOptions.None);
             richTB.Font = new Font("Earthquake MF", 21, FontStyle.Bold);
             richTB.Text = "Loading Successfully...";
             clock.Stop();
@@ -277,10 +278,11 @@ namespace SubtitlesReader_VideoPlayer
             cont = 0;
             crono.Stop();
             clock.Stop();
-            clockSeconds = clockMinutes = clockHours = 0;
+            clockDecSec = clockSeconds = clockMinutes = clockHours = 0;
             clockLabel.Text = "0:00:00:0";
             tickNumber = 0;
             iniFlat = true;
+            pauseFlat = true;
             tracks.Value = 0;
         }
 
@@ -413,18 +415,19 @@ namespace SubtitlesReader_VideoPlayer
             cont = 0;
             crono.Stop();
             clock.Stop();
-            clockSeconds = clockMinutes = clockHours = 0;
+            clockDecSec = clockSeconds = clockMinutes = clockHours = 0;
             clockLabel.Text = "0:00:00:0";
             tickNumber = 0;
             iniFlat = true;
+            pauseFlat = true;
             tracks.Value = 0;
             tracks.Enabled = false;
         }
 
          // Pause method
         private void pause_Click(System.Object sender, EventArgs e) {
-            // Pause is ignored until play has run once. It clears iniFlat so the next play resumes
-            // rather than restarting at block 0.
+            // Pause is ignored until play has run since the last load or rewind. It clears iniFlat
+            // so the next play resumes rather than restarting at block 0.
             if(pauseFlat) return;
             playFlat = false;
             crono.Stop();
@@ -498,10 +501,9 @@ namespace SubtitlesReader_VideoPlayer
         // Update the string and get the distace in time
         private void updateText() {           	
             cont++;
-            // Splitting on a blank line leaves a last entry that is empty or trailing text when
-            // the file ends with one, so that entry counts as the end and playback rewinds instead
-            // of parsing it.
-            if(cont == bufferAllData.Length - 1){
+            // Splitting on a blank line leaves a blank last entry when the file ends with one, so
+            // a blank entry, like the end of the entries, rewinds instead of being parsed.
+            if(cont == bufferAllData.Length || bufferAllData[cont].Trim().Length == 0){
                 rew_Click(this, EventArgs.Empty);
                 return;
             }
