@@ -14,7 +14,7 @@ public class Request
 
 	public string[]	veoh(string link)
 	{
-		string[]	rTN = new string[2];
+		string[]	result = new string[2];
 		wr = WebRequest.Create(link);
 		wr.Credentials = CredentialCache.DefaultCredentials;
 		httpwr = (HttpWebResponse)wr.GetResponse();
@@ -22,17 +22,17 @@ public class Request
 		content = reader.ReadToEnd(); 
 		reader.Close();
 		// The page gives no title: [1] holds the marker "dl", [0] the address, as in the others.
-		rTN[1] = "dl";
+		result[1] = "dl";
 		regex = new Regex("http://ex-cache.veoh.com/[^&]*", RegexOptions.IgnoreCase);
 		// Matches(content)[0] throws when the page has no ex-cache address. The suffix is added
 		// after the matched text.
-		rTN[0] = regex.Matches(content)[0].Value + "&.mp4";
-		return (rTN);
+		result[0] = regex.Matches(content)[0].Value + "&.mp4";
+		return (result);
 	}
 
 	public string[]	google(string link)
 	{
-		string[]	rTN = new string[2];
+		string[]	result = new string[2];
 		wr = WebRequest.Create(link);
 		wr.Credentials = CredentialCache.DefaultCredentials;
 		httpwr = (HttpWebResponse)wr.GetResponse();
@@ -42,25 +42,24 @@ public class Request
 		reader.Close();
 		// The title is capped at 100 characters. An empty string is stored when nothing matches.
 		regex = new Regex("(?<=<div class=\"title\" title=\").{1,100}(?=\")", RegexOptions.IgnoreCase);
-		Match	wtfMatch = regex.Match(content);
-		rTN[1] = wtfMatch.Value;
+		result[1] = regex.Match(content).Value;
 		regex = new Regex("(?<=&videoUrl=).{1,450}(?==http)", RegexOptions.IgnoreCase);
-		string	mystring = regex.Match(content).Value;
-		mystring = mystring.Replace("%26", "&");
-		mystring = mystring.Replace("%3A", ":");
-		mystring = mystring.Replace("%2F", "/");
-		mystring = mystring.Replace("%3F", "?");
+		string	videoUrl = regex.Match(content).Value;
+		videoUrl = videoUrl.Replace("%26", "&");
+		videoUrl = videoUrl.Replace("%3A", ":");
+		videoUrl = videoUrl.Replace("%2F", "/");
+		videoUrl = videoUrl.Replace("%3F", "?");
 		// Strip literal '=' before decoding %3D, so only encoded equals signs survive. For
 		// example, "a%3Db=" becomes "a%3Db" and then "a=b".
-		mystring = mystring.Replace("=", "");
-		mystring = mystring.Replace("%3D", "=");
-		rTN[0] = mystring + "&.flv";
-		return (rTN);
+		videoUrl = videoUrl.Replace("=", "");
+		videoUrl = videoUrl.Replace("%3D", "=");
+		result[0] = videoUrl + "&.flv";
+		return (result);
 	}
 
 	public string[] dailymotion(string link)
 	{
-		string[]	rTN = new string[2];
+		string[]	result = new string[2];
 		wr = WebRequest.Create(link);
 		wr.Credentials = CredentialCache.DefaultCredentials;
 		httpwr = (HttpWebResponse)wr.GetResponse();
@@ -69,22 +68,21 @@ public class Request
 		content = reader.ReadToEnd(); 
 		reader.Close();
 		regex = new Regex("(?<=<h1 class=\"nav with_uptitle\">).{1,100}(?=</h1>)", RegexOptions.IgnoreCase);
-		Match	wtf = regex.Match(content);
-		rTN[1] = wtf.Value;
+		result[1] = regex.Match(content).Value;
 		regex = new Regex("(?<=%2Fget).{1,100}(?=%40%40)", RegexOptions.IgnoreCase);
-		string	youwantfck = regex.Match(content).Value;
-		youwantfck = youwantfck.Replace("%2F", "/");
-		youwantfck = youwantfck.Replace("%3F", "?");
+		string	videoPath = regex.Match(content).Value;
+		videoPath = videoPath.Replace("%2F", "/");
+		videoPath = videoPath.Replace("%3F", "?");
 		// Same order as above: drop raw '=' first, then decode %3D.
-		youwantfck = youwantfck.Replace("=", "");
-		youwantfck = youwantfck.Replace("%3D", "=");
-		rTN[0] = "http://www.dailymotion.com/get" + youwantfck + "&.flv";
-		return (rTN);
+		videoPath = videoPath.Replace("=", "");
+		videoPath = videoPath.Replace("%3D", "=");
+		result[0] = "http://www.dailymotion.com/get" + videoPath + "&.flv";
+		return (result);
 	}
 
 	public string[] youtube(string link)
 	{
-		string[]	rTN = new string[2];
+		string[]	result = new string[2];
 		wr = WebRequest.Create(link);
 		wr.Credentials = CredentialCache.DefaultCredentials;
 		httpwr = (HttpWebResponse)wr.GetResponse();
@@ -93,23 +91,22 @@ public class Request
 		content = reader.ReadToEnd(); 
 		reader.Close();
 		regex = new Regex("(?<=content=\").{1,100}(?=\">)", RegexOptions.IgnoreCase);
-		Match	wtf = regex.Match(content);
-		rTN[1] = wtf.Value;
+		result[1] = regex.Match(content).Value;
 		regex = new Regex(	"v=[^&]*", 
 							RegexOptions.Compiled 
 							| RegexOptions.IgnoreCase);
-		string	ref1 = regex.Match(link).Value;
+		string	videoId = regex.Match(link).Value;
 		// Drops the leading "v=" so only the id remains. This throws if the link has no "v=" part,
 		// because Match.Value is then empty.
-		ref1 = ref1.Substring(2);
+		videoId = videoId.Substring(2);
 		regex = new Regex(	"&t=[^&]*",
 							RegexOptions.Compiled
 							| RegexOptions.IgnoreCase);
 		// Keeps the leading "&t=" so it can be appended directly after the id.
-		string	ref2 = regex.Match(content).Value;
-		rTN[0] =	"http://www.youtube.com/get_video.php?video_id="
-					+ ref1 + ref2 + "&.flv";
-		return (rTN);
+		string	token = regex.Match(content).Value;
+		result[0] =	"http://www.youtube.com/get_video.php?video_id="
+					+ videoId + token + "&.flv";
+		return (result);
 	}
 }
 }
