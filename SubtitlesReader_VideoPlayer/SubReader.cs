@@ -31,8 +31,8 @@ namespace SubtitlesReader_VideoPlayer
         public static extern bool ReleaseCapture();
         // Button widget to resize the app
         private Button sizeApp;
-        // RTB were the subtitles are dispplayed...
-        private Label richTB = new Label();
+        // Label where the subtitles are displayed
+        private Label subtitlesLabel = new Label();
         // Tracker of the K-Subs
         private TrackBar tracks;
         // diag que sirve para cambiar el tipo de letra
@@ -131,15 +131,15 @@ namespace SubtitlesReader_VideoPlayer
             tracks.Parent = this;
             tracks.BackColor = Color.Black;
             tracks.Enabled = false;
-            // Rich Text box Setting           
-            this.richTB.Location = new Point(100, 0);
-            this.richTB.Size = new System.Drawing.Size(700, 100);
-            this.richTB.BackColor = Color.Black;
-            this.richTB.ForeColor = Color.White;
-            this.richTB.Text = "Subtitles Reader v.0.5.1 Powered By BravoVia Group.";
-            this.richTB.Font = new Font("Courier New", 12, FontStyle.Italic | FontStyle.Underline);
-            richTB.TextAlign = ContentAlignment.MiddleCenter;
-            this.Controls.Add(richTB);
+            // Subtitles label setting           
+            this.subtitlesLabel.Location = new Point(100, 0);
+            this.subtitlesLabel.Size = new System.Drawing.Size(700, 100);
+            this.subtitlesLabel.BackColor = Color.Black;
+            this.subtitlesLabel.ForeColor = Color.White;
+            this.subtitlesLabel.Text = "Subtitles Reader v.0.5.1 Powered By BravoVia Group.";
+            this.subtitlesLabel.Font = new Font("Courier New", 12, FontStyle.Italic | FontStyle.Underline);
+            subtitlesLabel.TextAlign = ContentAlignment.MiddleCenter;
+            this.Controls.Add(subtitlesLabel);
             
             // K-Clock widget displayed
             this.clockLabel = new Label();
@@ -226,7 +226,7 @@ namespace SubtitlesReader_VideoPlayer
 
             // Mouse events to drag the window
             this.MouseDown += new MouseEventHandler(SubReader_MouseDown);
-            richTB.MouseDown += new MouseEventHandler(richTB_MouseDown);
+            subtitlesLabel.MouseDown += new MouseEventHandler(subtitlesLabel_MouseDown);
 
             // Event of the tracker
             tracks.Scroll += new EventHandler(tracks_Scroll);
@@ -262,8 +262,8 @@ namespace SubtitlesReader_VideoPlayer
 
             // Line ends are made CRLF first, so a file saved with bare line feeds splits the same.
             bufferAllData = bufferData.Replace("\r\n", "\n").Replace("\n", "\r\n").Split(stringSeparators, StringSplitOptions.None);
-            richTB.Font = new Font("Earthquake MF", 21, FontStyle.Bold);
-            richTB.Text = "Loading Successfully...";
+            subtitlesLabel.Font = new Font("Earthquake MF", 21, FontStyle.Bold);
+            subtitlesLabel.Text = "Loading Successfully...";
             clock.Stop();
             crono.Stop();
             clockHours = clockMinutes = clockSeconds = 0;
@@ -305,7 +305,7 @@ namespace SubtitlesReader_VideoPlayer
 	    }
         
         //Method to get the window message
-        private void richTB_MouseDown(System.Object sender, MouseEventArgs e) {
+        private void subtitlesLabel_MouseDown(System.Object sender, MouseEventArgs e) {
             if (e.Button == MouseButtons.Left) {
                 // Releasing the mouse and sending a caption click makes Windows move the
                 // borderless window like a title bar drag.
@@ -346,13 +346,13 @@ namespace SubtitlesReader_VideoPlayer
         // Font method
         private void font_Click(System.Object sender, EventArgs e) {
             fontDiag.ShowColor = true;
-            fontDiag.Font = richTB.Font;
-            fontDiag.Color = richTB.ForeColor;
+            fontDiag.Font = subtitlesLabel.Font;
+            fontDiag.Color = subtitlesLabel.ForeColor;
             if(fontDiag.ShowDialog() == DialogResult.Cancel)
 			    return;
 		  // Set the value...
-		richTB.Font = fontDiag.Font;
-		richTB.ForeColor = fontDiag.Color;
+		subtitlesLabel.Font = fontDiag.Font;
+		subtitlesLabel.ForeColor = fontDiag.Color;
         }
 
         // Close method
@@ -409,7 +409,7 @@ namespace SubtitlesReader_VideoPlayer
             // Rewind does nothing until play has been pressed once after start, since only
             // play_Click clears rewFlat.
             if(rewFlat) return;
-            richTB.Text = "Subtitles Reader v.0.5.1 Powered By BravoVia Group.";
+            subtitlesLabel.Text = "Subtitles Reader v.0.5.1 Powered By BravoVia Group.";
            	playFlat = false;
             iniFlat = true;
             cont = 0;
@@ -470,7 +470,7 @@ namespace SubtitlesReader_VideoPlayer
                 timeEnd = Int32.Parse(time[3]) + (Int32.Parse(time[2]) * 10) + ((Int32.Parse(time[1]) * 60) * 10) + ((Int32.Parse(time[0]) * 3600) * 10);
                 }
              
-            richTB.Text = "Playing...";
+            subtitlesLabel.Text = "Playing...";
             }
              
         }
@@ -480,11 +480,11 @@ namespace SubtitlesReader_VideoPlayer
             // Ticks are matched exactly with ==, so tickNumber must be at or below timeIni when
             // playback runs, or this block is never shown.
             if(tickNumber == timeIni){
-                richTB.Text = "";
+                subtitlesLabel.Text = "";
                 // Lines from index 2 on are the subtitle text; index 0 is the block number and
                 // index 1 the timing line.
                 for(int cont2 = 2;cont2 < unitString.Length; cont2++)
-                    richTB.Text += " " + unitString[cont2];
+                    subtitlesLabel.Text += " " + unitString[cont2];
                 // The seek bar follows the block now on screen; a value above tracks.Maximum
                 // throws.
                 tracks.Value = cont;
@@ -492,7 +492,7 @@ namespace SubtitlesReader_VideoPlayer
             // Reaching the end time clears the text and loads the next block's times, so blocks
             // are expected in rising time order.
             if(tickNumber == timeEnd){
-                richTB.Text = "";
+                subtitlesLabel.Text = "";
                 updateText();
             }
             
@@ -515,7 +515,7 @@ namespace SubtitlesReader_VideoPlayer
             // Chapuza para repetir un texto que coja solo un segundo...
             if(timeEnd == timeIni){
                 for(int cont2 = 2;cont2 < unitString.Length; cont2++)
-                    richTB.Text += " " + unitString[cont2];
+                    subtitlesLabel.Text += " " + unitString[cont2];
             }
  
             time = unitString[1].Substring(17,10).Split(':',',');
@@ -548,14 +548,14 @@ namespace SubtitlesReader_VideoPlayer
 		// Setting the open button event
         private void open_Click(System.Object sender, EventArgs e) {
             System.IO.Stream myStream;
-	    	OpenFileDialog opnDog = new OpenFileDialog();
-		    opnDog.InitialDirectory = "";
-		    opnDog.Filter = "SubRip files (*.srt)|*.srt|All files (*.*)|*.*" ;
-		    opnDog.FilterIndex = 1 ;
-		    opnDog.RestoreDirectory = true ;
+	    	OpenFileDialog openDialog = new OpenFileDialog();
+		    openDialog.InitialDirectory = "";
+		    openDialog.Filter = "SubRip files (*.srt)|*.srt|All files (*.*)|*.*" ;
+		    openDialog.FilterIndex = 1 ;
+		    openDialog.RestoreDirectory = true ;
             try {           
-         	    if(opnDog.ShowDialog() == DialogResult.OK){	       		
-           		  if((myStream = opnDog.OpenFile()) != null){
+         	    if(openDialog.ShowDialog() == DialogResult.OK){	       		
+           		  if((myStream = openDialog.OpenFile()) != null){
                     /*
                      * Binary Mode of open
                      */

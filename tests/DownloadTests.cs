@@ -81,7 +81,7 @@ namespace SubtitlesReader_VideoPlayer.Tests
                 Assert.Equal(new Point(370, main.Bottom), pl.vp.Location);
                 SubReader sr = Get<SubReader>(main, "sr");
                 Raise(sr, "OnMouseDown", Left);
-                Raise(Get<Label>(sr, "richTB"), "OnMouseDown", Left);
+                Raise(Get<Label>(sr, "subtitlesLabel"), "OnMouseDown", Left);
                 ab.Show();
                 Raise(ab, "OnMouseDown", Left);
             }

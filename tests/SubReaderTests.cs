@@ -26,7 +26,7 @@ namespace SubtitlesReader_VideoPlayer.Tests
             SubReader sr = Dropped();
             try
             {
-                Label text = Get<Label>(sr, "richTB");
+                Label text = Get<Label>(sr, "subtitlesLabel");
                 Label clock = Get<Label>(sr, "clockLabel");
                 Call(sr, "play_Click", sr, null);
                 Assert.True(Until(() => text.Text == " Hello there", 2000));
@@ -44,7 +44,7 @@ namespace SubtitlesReader_VideoPlayer.Tests
             SubReader sr = Dropped(Srt.Replace("\r\n", "\n").TrimEnd() + "\n");
             try
             {
-                Label text = Get<Label>(sr, "richTB");
+                Label text = Get<Label>(sr, "subtitlesLabel");
                 Call(sr, "play_Click", sr, null);
                 Assert.True(Until(() => text.Text == " Hello there", 2000));
                 // The last line's own line feed is kept: an empty line, a trailing space.
@@ -74,7 +74,7 @@ namespace SubtitlesReader_VideoPlayer.Tests
                 tracks.Value = 1;
                 Call(sr, "tracks_Scroll", sr, null);
                 Call(sr, "play_Click", sr, null);
-                Assert.True(Until(() => Get<Label>(sr, "richTB").Text == " Bye", 400));
+                Assert.True(Until(() => Get<Label>(sr, "subtitlesLabel").Text == " Bye", 400));
                 Assert.Equal(1, tracks.Value);
             }
             finally { sr.Dispose(); }
