@@ -87,7 +87,7 @@ namespace SubtitlesReader_VideoPlayer
             // lbAbout
             //
             this.lbAbout.AutoSize = true;
-            this.lbAbout.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(192)))));
+            this.lbAbout.ForeColor = System.Drawing.Color.FromArgb(255, 255, 192);
             this.lbAbout.Location = new System.Drawing.Point(21, 24);
             this.lbAbout.Name = "lbAbout";
             this.lbAbout.Size = new System.Drawing.Size(171, 13);

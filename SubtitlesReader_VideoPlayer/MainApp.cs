@@ -526,8 +526,7 @@ namespace SubtitlesReader_VideoPlayer
         private int LParam(int LoWord, int HiWord)
         {
             HiWord = HiWord << 16;
-            int _lParam = LoWord | HiWord;
-            return _lParam;
+            return LoWord | HiWord;
         }
 
         public void GoVideo()
@@ -553,8 +552,7 @@ namespace SubtitlesReader_VideoPlayer
         {
             if (Thread.CurrentThread == thread)
             {
-                DelegateGoVideo dlGoVide = new DelegateGoVideo(setControls);
-                this.EndInvoke(this.BeginInvoke(dlGoVide));
+                this.EndInvoke(this.BeginInvoke(new DelegateGoVideo(setControls)));
             }
             else
             {

@@ -330,8 +330,8 @@ namespace SubtitlesReader_VideoPlayer
             for (int i = 0; i < listbox.Items.Count; i++)
             {
                
-                    Item itemSelected = (Item)listbox.Items[i];
-                    streamWriter.WriteLine(itemSelected.Tag + ";" + itemSelected.Value);
+                    Item item = (Item)listbox.Items[i];
+                    streamWriter.WriteLine(item.Tag + ";" + item.Value);
             }
             streamWriter.Flush();
             streamWriter.Close();
@@ -360,17 +360,17 @@ namespace SubtitlesReader_VideoPlayer
             string line;
             while ((line = streamReader.ReadLine()) != null)
             {
-                Item itemS = new Item();
-                itemS.Tag = line.Split(';')[0];
-                itemS.Value = line.Split(';')[1];
-                listbox.Items.Add(itemS);
+                Item item = new Item();
+                item.Tag = line.Split(';')[0];
+                item.Value = line.Split(';')[1];
+                listbox.Items.Add(item);
             }
             streamReader.Close();
 
         }
         void PlayList_DragEnter(object sender, DragEventArgs e)
         {
-            if (e.Data.GetDataPresent(DataFormats.FileDrop, false) == true)
+            if (e.Data.GetDataPresent(DataFormats.FileDrop, false))
             {
                 e.Effect = DragDropEffects.All;
             }
@@ -466,7 +466,7 @@ namespace SubtitlesReader_VideoPlayer
                 // Requires this window to have an Owner; without one this throws and the catch
                 // shows the message.
                 Owner.Text = " ***** SRVP - " + itemSelected.Tag;
-                vp.Size = new Size(sizeVP.Width, sizeVP.Height);
+                vp.Size = sizeVP;
                 vp.Show();
 
             }

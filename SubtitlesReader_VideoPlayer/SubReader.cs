@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Drawing.Text;
 using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
-using System.Drawing.Text;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.Resources;
@@ -289,7 +288,7 @@ namespace SubtitlesReader_VideoPlayer
         private void SubReader_DragEnter(object sender, DragEventArgs e) {
             // Only file drops are accepted; other data leaves the effect as none, so DragDrop does
             // not fire.
-            if (e.Data.GetDataPresent(DataFormats.FileDrop, false) == true)
+            if (e.Data.GetDataPresent(DataFormats.FileDrop, false))
                 e.Effect = DragDropEffects.All;
         }
 
@@ -300,8 +299,7 @@ namespace SubtitlesReader_VideoPlayer
         private int LParam(int LoWord,int HiWord)
 	    {
             HiWord <<= 16;
-    	    int lParam = LoWord | HiWord;
-    	    return lParam;
+    	    return LoWord | HiWord;
 	    }
         
         //Method to get the window message
@@ -401,7 +399,7 @@ namespace SubtitlesReader_VideoPlayer
             tempPt[3] = new Point(800, 0);
             GraphicsPath pathApp = new GraphicsPath();
             pathApp.AddPolygon(tempPt);
-            this.Region = new Region(pathApp); ;
+            this.Region = new Region(pathApp);
         }
 
         // Rewind method
