@@ -126,6 +126,9 @@ namespace SubtitlesReader_VideoPlayer.Tests
             {
                 SubReader sr = Get<SubReader>(main, "sr");
                 sr.Show();
+                // Out of the way first: where the system first puts it moves on with each window
+                // made before, and main would stick to it.
+                sr.Location = new Point(400, 600);
                 main.Location = new Point(6, 300);
                 Assert.Equal(new Point(0, 300), main.Location);
                 sr.Location = new Point(200, main.Bottom + 8);
